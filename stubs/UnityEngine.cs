@@ -69,8 +69,14 @@ namespace UnityEngine {
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
+	/// <summary>Every name gives its one blank AudioClip, as an asset is one object.</summary>
 	public static class Resources {
-		public static Object Load(string path) { return new AudioClip { name = path }; }
+		static Dictionary<string, AudioClip> clips = new Dictionary<string, AudioClip>();
+
+		public static Object Load(string path) {
+			if (!clips.ContainsKey(path)) clips[path] = new AudioClip { name = path };
+			return clips[path];
+		}
 	}
 
 	/// <summary>Kept in a plain text file in the working directory, one key=value a line.</summary>
