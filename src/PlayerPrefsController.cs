@@ -33,14 +33,14 @@ public class PlayerPrefsController {
 		if(PlayerPrefs.HasKey(Game_BGMusicState)){
 			bgMusicState = (AudioState)PlayerPrefs.GetInt(Game_BGMusicState,(int)AudioState.turnOn);
 		}else{
-			bgMusicState = (AudioState)AudioState.turnOn;
+			bgMusicState = AudioState.turnOn;
 			PlayerPrefs.SetInt(Game_BGMusicState, (int)bgMusicState);
 		}
 		
 		if(PlayerPrefs.HasKey(Game_SoundEffectState)){
 			soundEffectState = (AudioState)PlayerPrefs.GetInt(Game_SoundEffectState,(int)AudioState.turnOn);
 		}else{
-			soundEffectState = (AudioState)AudioState.turnOn;
+			soundEffectState = AudioState.turnOn;
 			PlayerPrefs.SetInt(Game_SoundEffectState,(int)soundEffectState);
 		}
 		
