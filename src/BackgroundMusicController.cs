@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Security.Cryptography;
 
 /// <summary>
 /// Kept alive across scene loads; a second copy that wakes later destroys itself so only one music

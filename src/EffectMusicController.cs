@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Security.Cryptography;
 
 /// <summary>
 /// Single sound-effect player kept across scenes, handled like BackgroundMusicController.
