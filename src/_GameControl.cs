@@ -217,10 +217,10 @@ public class _GameControl : MonoBehaviour {
     }
 
     void OnUpdateTween(float value) {
-        tk2dBaseSprite thisTextLabel = blackbord.GetComponent<tk2dBaseSprite>();
+        tk2dBaseSprite blackbordSprite = blackbord.GetComponent<tk2dBaseSprite>();
 
         // Only alpha changes, so the board keeps its colour.
-        thisTextLabel.color = new Color(thisTextLabel.color.r, thisTextLabel.color.g, thisTextLabel.color.b, value);
+        blackbordSprite.color = new Color(blackbordSprite.color.r, blackbordSprite.color.g, blackbordSprite.color.b, value);
 
     }
 
