@@ -19,13 +19,13 @@ public class _BabyFly : MonoBehaviour
     /// <summary>
     /// Plays the hit reaction: rises 2000 units in 3 s, then returns to the pool.
     /// </summary>
-    public void Fly(int i) {
+    public void Fly(int spriteIndex) {
         iTween.MoveBy(gameObject, iTween.Hash("amount", new Vector3(0, 2000, 0), "time", 3, "easetype", iTween.EaseType.easeInSine, "oncomplete", "Movecomplete", "oncompletetarget", gameObject));
         flying = true;
         // Shifted left 40 units so the hit sprite lines up with the body.
         transform.localPosition -= hitPosition;
         // Values outside 0 to 9 keep whatever sprite beHit last had.
-        switch (i)
+        switch (spriteIndex)
         {
             case 0:
                 beHit.gameObject.GetComponent<tk2dSprite>().SetSprite("游戏界面-7");
