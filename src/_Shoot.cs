@@ -13,7 +13,7 @@ public class _Shoot : MonoBehaviour
     private Vector3 InputScreenPosition;
     private Vector3 shootDir;
     private Vector3 changePosition = new Vector3(0, 0, 10);
-    private Vector3 originalDir = new Vector3(0, -260, 0);
+    private Vector3 originalPoint = new Vector3(0, -260, 0);
 
     private bool first;
     private bool girl;
@@ -229,7 +229,7 @@ public class _Shoot : MonoBehaviour
                 EffectMusicController.Instance.Play(deeeeerrrr);
                 rigidbody.WakeUp();
                 isClicked = false;
-                shootDir = originalDir - transform.position;
+                shootDir = originalPoint - transform.position;
                 rigidbody.velocity = shootDir * 7;
                 canBeHit = true;
                 canBeClick = false;
